@@ -78,7 +78,7 @@ public class MainMenuManager : MonoBehaviour {
 	}
 
 	public void SoundButtonClicked(){
-		
+		SoundManager.SoundManagerRef.SwitchSoundStatus ();
 	}
 
 	public void RateUsButtonClicked(){

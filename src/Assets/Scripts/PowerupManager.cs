@@ -41,8 +41,8 @@ public class PowerupManager : MonoBehaviour {
 
 
 	public void ShowPowerup(){
-		int SpawnRandomSpot = Random.Range (0, SpawnSpots.Length - 1);
-		PowerupType = Random.Range (0,PowerUps.Length - 1);
+		int SpawnRandomSpot = Random.Range (0, SpawnSpots.Length);
+		PowerupType = Random.Range (0,PowerUps.Length);
 		SpawnedOBJ = Instantiate (PowerUps [PowerupType], SpawnSpots [SpawnRandomSpot].position, SpawnSpots [SpawnRandomSpot].rotation) as GameObject;
 		SpawnedOBJ.transform.parent = this.gameObject.transform;
 		GameManager.GameRef.isPowerUpAvailToSpwan = false;

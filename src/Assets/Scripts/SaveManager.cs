@@ -143,7 +143,7 @@ public class SaveManager : MonoBehaviour {
 
 	public void isItNewDay(){
 		System.DateTime Date = System.DateTime.Today.Date;
-		string TodayDate = Date.ToShortDateString ().Substring (2, 2);
+		string TodayDate = Date.ToShortDateString ();
 		if (GetCurrentDate ().Equals (TodayDate)) {
 			Debug.Log ("Equal");
 		} else {

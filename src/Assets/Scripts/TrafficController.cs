@@ -45,7 +45,7 @@ public class TrafficController : MonoBehaviour
             CheckTowing();//check towing action
 
             //now spwan at random intervals
-            if(isSpwanCarRequired() && isCarLimitAvailable())
+            if(isSpwanCarRequired() && isCarLimitAvailable() && !TrafficSignalController.TrafficSignalRef.isTrafficSignalActive(RoadID))
             {
                 SpwanCarAtRespectiveLane();
             }
