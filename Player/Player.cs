@@ -107,11 +107,12 @@ public static class Player
         if (game.isGameStart && taxi != null)
         {
             var car = taxi.GetComponent<CarController>();
-            var at = Array.FindIndex(PitStopsManager.PitStopRef.PitStopsList, p => (p.transform.position - taxi.transform.position).x == 0 && (p.transform.position - taxi.transform.position).z == 0);
+            var position = taxi.transform.position;
+            var at = Array.FindIndex(PitStopsManager.PitStopRef.PitStopsList, p => p.transform.position.x == position.x && p.transform.position.z == position.z);
             var customers = Object.FindObjectsOfType<CustomerController>();
             var powerUp = Object.FindObjectsOfType<BoxCollider>().FirstOrDefault(b => b.gameObject.tag.StartsWith("PowerUp"));
             s.Append($"  Map: {game.MapsReference.First(m => m.activeSelf).name}; camera x {CameraController.CameraRef.transform.position.x:0.0}\n");
-            s.Append($"  Taxi: x {taxi.transform.position.x:0.0} z {taxi.transform.position.z:0.0}, {(at < 0 ? "driving" : "at stop " + at)}, speed {car.CarSpeed}, engine pitch {taxi.GetComponent<AudioSource>().pitch}, smoke {Name(car.SmokeParticle.GetComponent<ParticleSystemRenderer>().material.color)}\n");
+            s.Append($"  Taxi: x {position.x:0.0} z {position.z:0.0}, {(at < 0 ? "driving" : "at stop " + at)}, speed {car.CarSpeed}, engine pitch {taxi.GetComponent<AudioSource>().pitch}, smoke {Name(car.SmokeParticle.GetComponent<ParticleSystemRenderer>().material.color)}\n");
             s.Append($"  Queue: {customers.Count(c => !c.isCustomerDropOff)} waiting, {customers.Count(c => !c.isCustomerDropOff && c.GetComponent<Animator>().GetFloat("Speed_f") > 0)} walking up, {customers.Count(c => c.isCustomerDropOff)} dropped off\n");
             s.Append($"  Power-up: {(powerUp == null ? "none" : powerUp.name + " at x " + powerUp.transform.position.x + " z " + powerUp.transform.position.z)}\n");
         }

@@ -23,22 +23,23 @@ public class RuleTests : GameTest
     [Fact]
     public void TapsAreNotTakenDuringTheUTurnsAtTheRoadsEnds()
     {
+        // three stops on to the road's end, then a tap during the U-turn there
+        void TapDuringUTurn(int uTurnIndex)
+        {
+            Do("tap", "tap");
+            Input.Press();
+            Engine.Frame();
+            Input.Release();
+            while (PitIndex != uTurnIndex) Engine.Frame();
+            Do("tap");
+        }
         Start();
         StartRun();
-        Do("tap", "tap");
-        Input.Press();
-        Engine.Frame();
-        Input.Release();
-        while (PitIndex != 4) Engine.Frame();
-        Assert.Contains("at stop 4", Do("tap"));
+        TapDuringUTurn(4);
+        Assert.Contains("at stop 4", Do(""));
         Assert.Equal(5, PitIndex);
-
-        Do("tap", "tap");
-        Input.Press();
-        Engine.Frame();
-        Input.Release();
-        while (PitIndex != 9) Engine.Frame();
-        Assert.Contains("at stop 9", Do("tap"));
+        TapDuringUTurn(9);
+        Assert.Contains("at stop 9", Do(""));
         Assert.Equal(0, PitIndex);
     }
 
