@@ -94,7 +94,7 @@ namespace UnityEngine
         // when two active colliders begin to overlap, OnTriggerEnter runs on the behaviours of both objects
         static void Triggers()
         {
-            var boxes = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).ToArray();
+            var boxes = Object.FindObjectsOfType<BoxCollider>();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Length; i++)
                 for (int j = i + 1; j < boxes.Length; j++)
@@ -198,7 +198,10 @@ namespace UnityEngine
             prefs.Clear();
             if (!File.Exists(path)) return;
             foreach (var line in File.ReadAllLines(path))
-                if (line.IndexOf('=') > 0) prefs[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+            {
+                int split = line.IndexOf('=');
+                if (split > 0) prefs[line.Substring(0, split)] = line.Substring(split + 1);
+            }
         }
 
         public static int GetInt(string key) => int.TryParse(GetString(key), out var n) ? n : 0;
