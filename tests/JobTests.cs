@@ -60,6 +60,8 @@ public class JobTests : GameTest
         Assert.Contains("Coins: 25", Do("rate"));
         Assert.Contains("Open URL: https://play.google.com/store/apps/details?id=com.obmevel.looptaxi", Said());
         Assert.Contains("Coins: 525", Do("wait 2"));
+        Do("rate");
+        Assert.Contains("Coins: 525", Do("wait 2"));
         Do("freesfx");
         Assert.Contains("Open URL: http://www.freesfx.co.uk/", Said());
         Assert.Contains("Screen: menu", Do("back"));

@@ -83,7 +83,10 @@ public class MainMenuManager : MonoBehaviour {
 
 	public void RateUsButtonClicked(){
 		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.obmevel.looptaxi");
-		StartCoroutine (Delay(2));
+		if (SaveManager.SaveManagerRef.GetRateUS () == 0) {
+			SaveManager.SaveManagerRef.SetRateUS (1);
+			StartCoroutine (Delay(2));
+		}
 	}
 
 	public void FreeSFXButtonClicked(){
