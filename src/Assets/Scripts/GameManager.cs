@@ -88,26 +88,26 @@ public class GameManager : MonoBehaviour {
 			DestroyImmediate(TrafficOBj);
 		}
 
-		TrafficOBj = Instantiate(TafficPrefab,Vector3.zero, Quaternion.identity) as GameObject;
+		TrafficOBj = Instantiate(TafficPrefab,Vector3.zero, Quaternion.identity);
 
 		if (CustomerOBj!= null) {
 			DestroyImmediate (CustomerOBj);
 		}
 
-		CustomerOBj = Instantiate (CustomerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		CustomerOBj = Instantiate (CustomerPrefab, Vector3.zero, Quaternion.identity);
 
 		if (PowerOBj!= null) {
 			DestroyImmediate (PowerOBj);
 		}
 
-		PowerOBj = Instantiate (PowerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		PowerOBj = Instantiate (PowerPrefab, Vector3.zero, Quaternion.identity);
 
 
 		if (MainCarOBj != null) {
 			DestroyImmediate (MainCarOBj);
 		}
 
-		MainCarOBj = Instantiate(TaxiDriverCars[SaveManager.SaveManagerRef.GetUsingCar()],CarSpawnTrans.position,CarSpawnTrans.rotation) as GameObject;
+		MainCarOBj = Instantiate(TaxiDriverCars[SaveManager.SaveManagerRef.GetUsingCar()],CarSpawnTrans.position,CarSpawnTrans.rotation);
 
 
 		NumberOfCars_Road1 = 0;

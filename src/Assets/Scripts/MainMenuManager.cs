@@ -61,7 +61,7 @@ public class MainMenuManager : MonoBehaviour {
 			Destroy(TrafficOBj);
 		}
 
-		TrafficOBj = Instantiate(TafficPrefab,Vector3.zero, Quaternion.identity) as GameObject;
+		TrafficOBj = Instantiate(TafficPrefab,Vector3.zero, Quaternion.identity);
 		RefreshMainMenuStats ();
 	}
 

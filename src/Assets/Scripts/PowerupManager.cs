@@ -43,7 +43,7 @@ public class PowerupManager : MonoBehaviour {
 	public void ShowPowerup(){
 		int SpawnRandomSpot = Random.Range (0, SpawnSpots.Length);
 		PowerupType = Random.Range (0,PowerUps.Length);
-		SpawnedOBJ = Instantiate (PowerUps [PowerupType], SpawnSpots [SpawnRandomSpot].position, SpawnSpots [SpawnRandomSpot].rotation) as GameObject;
+		SpawnedOBJ = Instantiate (PowerUps [PowerupType], SpawnSpots [SpawnRandomSpot].position, SpawnSpots [SpawnRandomSpot].rotation);
 		SpawnedOBJ.transform.parent = this.gameObject.transform;
 		GameManager.GameRef.isPowerUpAvailToSpwan = false;
 		StartCoroutine (Delay (7f));

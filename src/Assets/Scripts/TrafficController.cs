@@ -103,7 +103,7 @@ public class TrafficController : MonoBehaviour
         //spwan car method called now
 
         GameObject car = Instantiate(TrafficCars[carIndex], LanesSpwanTransform[laneNumber].transform.position,
-               LanesSpwanTransform[laneNumber].transform.rotation) as GameObject;
+               LanesSpwanTransform[laneNumber].transform.rotation);
 
 
         car.transform.parent = this.transform.parent;//assign ai cars gameobject as a parent, so that i can easily delete all ai cars from gameplay

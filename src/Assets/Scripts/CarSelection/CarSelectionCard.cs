@@ -10,7 +10,6 @@ public class CarSelectionCard : MonoBehaviour
     public Image BottomStrip;
     public Text BottomMessageText;
     public Text PriceText;
-    private int MoneyTemp;
 
     // Start is called before the first frame update
     void Start()

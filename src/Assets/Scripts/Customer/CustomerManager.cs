@@ -17,7 +17,6 @@ public class CustomerManager : MonoBehaviour
     private int MaxCustomerCount = 19;
     private float DistanceBetweenCust = 2.8f;
     public bool isCustomerGenerationRequired = true;
-    private Vector3 TempVec;
 
     //QueueLogic
     private Queue<GameObject> CustomerQueue = new Queue<GameObject>();
@@ -58,7 +57,7 @@ public class CustomerManager : MonoBehaviour
         for (Index = 0; Index < MaxCustomerCount; Index++)
         {
             VectorPos.z -= DistanceBetweenCust;
-            StandingPosList[Index] = Instantiate(StartPositionObj, VectorPos, Quaternion.identity) as GameObject;
+            StandingPosList[Index] = Instantiate(StartPositionObj, VectorPos, Quaternion.identity);
             StandingPosList[Index].transform.parent = transform;
         }
         
@@ -80,15 +79,14 @@ public class CustomerManager : MonoBehaviour
         while (CustIndex <= CustomerCountIntial)
         {
 
-            TempVec = StandingPosList[CustIndex].transform.position;
-            SpawnCustomer(TempVec);
+            SpawnCustomer(StandingPosList[CustIndex].transform.position);
         }
     }
 
     public void SpawnCustomer(Vector3 TempVec_)
     {
         int CustomerIndex = UnityEngine.Random.Range(0, CustomersObjList.Length - 1);
-        GameObject TempCustObj = Instantiate(CustomersObjList[CustomerIndex], TempVec_, Quaternion.identity) as GameObject;
+        GameObject TempCustObj = Instantiate(CustomersObjList[CustomerIndex], TempVec_, Quaternion.identity);
         //queue the customer object
         CustomerQueue.Enqueue(TempCustObj);
 
