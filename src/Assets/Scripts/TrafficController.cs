@@ -5,7 +5,7 @@ public class TrafficController : MonoBehaviour
 {
     public int RoadID = 1; //represents which road child manager attached
 
-    private int MaxCarsOnRoad = 7;
+    private int MaxCarsOnRoad = Constants.MaxCarDensityAllLanes;
 
     public GameObject[] TrafficCars;
     public GameObject[] LanesSpwanTransform; //represents all lanes spwan transform
@@ -87,7 +87,7 @@ public class TrafficController : MonoBehaviour
         
         
         int laneNumber = Random.Range(0, LanesSpwanTransform.Length);
-        float carSpeed = Random.Range(10.0f, 30.0f);
+        float carSpeed = Random.Range(Constants.AiCarSpeed_Min, Constants.AiCarSpeed_Max);
 
         if(isTowingRequired && !GameManager.GameRef.isTowingCarOnRoad)
         {
@@ -143,7 +143,7 @@ public class TrafficController : MonoBehaviour
         if (TimerValue >= NextCarSpawnTimer)
         {
             TimerValue = 0;
-            NextCarSpawnTimer = Random.Range(0.5f, 2.0f);
+            NextCarSpawnTimer = Random.Range(Constants.AiCarSpawn_mintime, Constants.AiCarSpawn_maxtime);
 
             return true;
         }
