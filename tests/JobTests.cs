@@ -12,7 +12,7 @@ public class JobTests : GameTest
     {
         Start();
         var save = SaveManager.SaveManagerRef;
-        Assert.Equal((25, 0, 1, 0), (save.GetTotalCoins(), save.GetUsingCar(), save.GetSoundStatus(), save.GetDessertLockStatus()));
+        Assert.Equal((25, 0, 1, 0), (save.GetTotalCoins(), save.GetUsingCar(), save.GetSoundStatus(), save.GetDesertLockStatus()));
         Assert.All(Enumerable.Range(3, 7), i => Assert.Equal(0, PlayerPrefs.GetInt("CarID" + i)));
         Do("settings", "sound", "rate", "wait 2", "back", "cars", "car 3", "back");
         save.SetBestScore(9);
@@ -95,7 +95,7 @@ public class JobTests : GameTest
         Do("settings", "rate", "wait 2", "back", "play");
         var bought = Do("map 1");
         Assert.Contains("DesertMessage: PLAY", bought);
-        Assert.Equal((325, 1), (SaveManager.SaveManagerRef.GetTotalCoins(), SaveManager.SaveManagerRef.GetDessertLockStatus()));
+        Assert.Equal((325, 1), (SaveManager.SaveManagerRef.GetTotalCoins(), SaveManager.SaveManagerRef.GetDesertLockStatus()));
         Assert.Contains("Screen: game", Do("wait 2"));
         Assert.Contains("Map: Desert", Do(""));
 

@@ -42,7 +42,7 @@ public class SaveManager : MonoBehaviour {
 			SetUsingCar (0);
 			SetMaxCarsUnlockIndex (2);
 
-			SetDessertLockStatus (0);
+			SetDesertLockStatus (0);
 
 			SetCar3 (0);
 			SetCar4 (0);
@@ -125,11 +125,11 @@ public class SaveManager : MonoBehaviour {
 	public int GetRateUS(){
 		return PlayerPrefs.GetInt ("rateus");
 	}
-	public void SetDessertLockStatus(int Value_){
+	public void SetDesertLockStatus(int Value_){
 		PlayerPrefs.SetInt ("DesertEnvLock", Value_);
 	}
 
-	public int GetDessertLockStatus(){
+	public int GetDesertLockStatus(){
 		return PlayerPrefs.GetInt ("DesertEnvLock");
 	}
 

@@ -16,7 +16,7 @@ public class TrafficController : MonoBehaviour
     float NextCarSpawnTimer;
 
     //code for towing car
-    float CarIdealTowingTimer;
+    float CarIdleTowingTimer;
     bool isTowingRequired = false;//not required initially
 
     //code for special cars
@@ -91,10 +91,10 @@ public class TrafficController : MonoBehaviour
 
         if(isTowingRequired && !GameManager.GameRef.isTowingCarOnRoad)
         {
-            if(RoadID == GetCarIdealRoadID()) //only this Road child manager will spwan car
+            if(RoadID == GetCarIdleRoadID()) //only this Road child manager will spwan car
             {
                 carIndex = 0; //towing car
-                laneNumber = GetCarIdealLane();
+                laneNumber = GetCarIdleLane();
                 carSpeed = 30.0f; //very high speed for towing car
             }
             
@@ -163,22 +163,22 @@ public class TrafficController : MonoBehaviour
                 if (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0))
                 {
                     //reset the timer
-                    CarIdealTowingTimer = 0;
+                    CarIdleTowingTimer = 0;
                 }
             }
             else
             {
                 if(Input.touchCount > 0)
                 {
-                    CarIdealTowingTimer = 0;
+                    CarIdleTowingTimer = 0;
                 }
             }
 
             //increase timer for each frame
-            CarIdealTowingTimer += Time.deltaTime;
+            CarIdleTowingTimer += Time.deltaTime;
 
             //towing car can spwan if timer >5
-            if (CarIdealTowingTimer >= Constants.TOWINGTIME)
+            if (CarIdleTowingTimer >= Constants.TOWINGTIME)
             {
                 isTowingRequired = true;
             }
@@ -193,13 +193,13 @@ public class TrafficController : MonoBehaviour
     }
 
     //helper function for towing car
-    int GetCarIdealRoadID()
+    int GetCarIdleRoadID()
     {
         return GameManager.GameRef.GetMainCar().GetComponent<CarController>().GetCurrentFrontRoadID();
     }
 
     //helper function for towing car
-    int GetCarIdealLane()
+    int GetCarIdleLane()
     {
         return GameManager.GameRef.GetMainCar().GetComponent<CarController>().GetCurrentFrontLaneID();
     }

@@ -59,7 +59,7 @@ public class AiCarController : MonoBehaviour
 
     public void OnTriggerEnter(Collider col)
     {
-        //towing car takes the ideal taxi
+        //towing car takes the idle taxi
         if (CarID == 0 && !isTowing && col.gameObject.CompareTag("Player"))
         {
             isTowing = true;

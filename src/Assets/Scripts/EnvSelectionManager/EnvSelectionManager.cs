@@ -25,7 +25,7 @@ public class EnvSelectionManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        if (SaveManager.SaveManagerRef.GetDessertLockStatus() == 1)
+        if (SaveManager.SaveManagerRef.GetDesertLockStatus() == 1)
         {
             ChangeUnlockedUI();
         }
@@ -41,11 +41,11 @@ public class EnvSelectionManager : MonoBehaviour
     {
         if(ID_ == 1)
         {
-            if (SaveManager.SaveManagerRef.GetDessertLockStatus() == 0)
+            if (SaveManager.SaveManagerRef.GetDesertLockStatus() == 0)
             {
                 if (Price <= SaveManager.SaveManagerRef.GetTotalCoins())
                 {
-                    SaveManager.SaveManagerRef.SetDessertLockStatus(1);
+                    SaveManager.SaveManagerRef.SetDesertLockStatus(1);
                     HudCommon.HudCommonRef.SaveShowTotalCoins(Price * (-1));
                     SoundManager.SoundManagerRef.PlayHappySOund();
                     ChangeUnlockedUI();
