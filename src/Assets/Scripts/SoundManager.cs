@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class SoundManager : MonoBehaviour {
 
-	AudioSource[] AudioBuffer;
+	AudioSource[] AudioSources;
 
 	public static SoundManager SoundManagerRef;
 
@@ -33,7 +33,7 @@ public class SoundManager : MonoBehaviour {
 
 	void Awake(){
 		SoundManagerRef = this;
-		AudioBuffer = GetComponents<AudioSource> ();
+		AudioSources = GetComponents<AudioSource> ();
 	}
 	void Start () {
 		SetSoundStatus (SaveManager.SaveManagerRef.GetSoundStatus ());
@@ -77,81 +77,81 @@ public class SoundManager : MonoBehaviour {
 
 	public void ButtonClickSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [ButtonClickIndex].Play ();
+			AudioSources [ButtonClickIndex].Play ();
 		}
 	}
 
 	public void CustomerDropSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [CustomerDrop].Play ();
+			AudioSources [CustomerDrop].Play ();
 		}
 	}
 
 	public void CustomerPickupSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [CustomerPickup].Play ();
+			AudioSources [CustomerPickup].Play ();
 		}
 	}
 
 	public void CrashSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [Crash].Play ();
+			AudioSources [Crash].Play ();
 		}
 	}
 
 	public void TowingSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [Towing].Play ();
+			AudioSources [Towing].Play ();
 		}
 	}
 
 
 	public void PlayPowerUpPickup(){
 		if (SoundStatus == 1) {
-			AudioBuffer [PowerUpPickup].Play ();
+			AudioSources [PowerUpPickup].Play ();
 		}
 	}
 
 	public void PlayPoliceSiren(){
 		if (SoundStatus == 1) {
-			AudioBuffer [PoliceSiren].Play ();
+			AudioSources [PoliceSiren].Play ();
 		}
 	}
 
 	public void PlayAmbulanceFireSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [AmbulanceFire].Play ();
+			AudioSources [AmbulanceFire].Play ();
 		}
 	}
 
 	public void StopPoliceSiren(){
 		if (SoundStatus == 1) {
-			AudioBuffer [PoliceSiren].Stop ();
+			AudioSources [PoliceSiren].Stop ();
 		}
 	}
 
 
 	public void StopAmbulanceFireSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [AmbulanceFire].Stop ();
+			AudioSources [AmbulanceFire].Stop ();
 		}
 	}
 
 	public void PlayHappySOund(){
 		if (SoundStatus == 1) {
-			AudioBuffer [HappySound].Play ();
+			AudioSources [HappySound].Play ();
 		}
 	}
 
 	public void PlayCrashCrowdSound(){
 		if (SoundStatus == 1) {
-			AudioBuffer [CrashCrowd].Play ();
+			AudioSources [CrashCrowd].Play ();
 		}
 	}
 
 	public void PlayHornType1(){
 		if (SoundStatus == 1) {
-			AudioBuffer [HornType1].Play ();
+			AudioSources [HornType1].Play ();
 		}
 	}
 
@@ -159,22 +159,22 @@ public class SoundManager : MonoBehaviour {
 
 	public void PlayBgMusic(){
 		if (SoundStatus == 1) {
-			AudioBuffer [BGIndex].Play ();
+			AudioSources [BGIndex].Play ();
 		}
 	}
 
 	public void StopBgMusic(){
-		AudioBuffer [BGIndex].Stop ();
+		AudioSources [BGIndex].Stop ();
 	}
 
 	public void PlaySplashMusic(){
 		if (SoundStatus == 1) {
-			AudioBuffer [SplashIndex].Play ();
+			AudioSources [SplashIndex].Play ();
 		}
 	}
 
 	public void StopSplashMusic(){
-		AudioBuffer [SplashIndex].Stop ();
+		AudioSources [SplashIndex].Stop ();
 	}
 
 

@@ -18,7 +18,7 @@ public class CarController : MonoBehaviour
     public Transform CarTargetTransform;
     public GameObject CustomerCountOBj;
     public GameObject CustomerCount;
-    private AudioSource AudioBuffer;
+    private AudioSource EngineAudio;
     private bool isCarReadyToTakeInput = true;
     private int FrontRoadID = 1;
     private int FrontLaneID = 1;
@@ -31,9 +31,9 @@ public class CarController : MonoBehaviour
     void Start()
     {
         CarPosTemp = transform.position;
-        AudioBuffer = GetComponent<AudioSource>();
-        OriginalPitch = AudioBuffer.pitch;
-        AudioBuffer.Stop();
+        EngineAudio = GetComponent<AudioSource>();
+        OriginalPitch = EngineAudio.pitch;
+        EngineAudio.Stop();
     }
 
 
@@ -90,7 +90,7 @@ public class CarController : MonoBehaviour
                     CarPosTemp.x = TargetPitStop.transform.position.x;
                     transform.position = CarPosTemp;
                     isCarRunning = false;
-                    AudioBuffer.Stop();
+                    EngineAudio.Stop();
 
                     //reach end
                     if (PitStopsManager.PitStopRef.GetCurrentPitStopIndex() == 3)
@@ -138,7 +138,7 @@ public class CarController : MonoBehaviour
             PitStopsManager.PitStopRef.PitStopIncrement();
             isCarReadyToTakeInput = false;
             isCarRunning = true;
-            AudioBuffer.Play();
+            EngineAudio.Play();
             CameraActions();
             UpdateCarLocation();
         }
@@ -186,7 +186,7 @@ public class CarController : MonoBehaviour
             SoundManager.SoundManagerRef.PlayCrashCrowdSound();
 
             GameManager.GameRef.ShowResultScreen();
-            AudioBuffer.Stop();
+            EngineAudio.Stop();
             Debug.Log("AiCar Collided");
         }
 
@@ -205,7 +205,7 @@ public class CarController : MonoBehaviour
             Destroy(col.gameObject);
             GameManager.GameRef.isPowerUpAvailToSpwan = true;
             UseNitro();
-            AudioBuffer.pitch = OriginalPitch + 0.8f;//just realism
+            EngineAudio.pitch = OriginalPitch + 0.8f;//just realism
         }
 
         if (col.gameObject.CompareTag("PowerUpCoins"))
@@ -295,7 +295,7 @@ public class CarController : MonoBehaviour
     {
         yield return new WaitForSeconds(WaitTime_);
         CarSpeed -= 1;
-        AudioBuffer.pitch = OriginalPitch;
+        EngineAudio.pitch = OriginalPitch;
         //smoke color back to grey
         SmokeParticle.GetComponent<ParticleSystemRenderer>().material.color = new Color(0.6862745f, 0.6862745f, 0.6862745f, 1);
     }
