@@ -13,7 +13,7 @@ public class TrafficSignalLight : MonoBehaviour
     //Internal code for stop signal power
     bool isStopPowerSet = false; //sets red signal active
 
-    Vector3 TempValue;
+    Vector3 TempPosition;
     int Stage;
 
     float TimerValue;
@@ -53,9 +53,9 @@ public class TrafficSignalLight : MonoBehaviour
             this.transform.gameObject.GetComponent<MeshRenderer>().material.color = Color.red;
 
             //adjust traffic light
-            TempValue = this.transform.position;
-            TempValue.y = 6.56f;
-            this.transform.position = TempValue;
+            TempPosition = this.transform.position;
+            TempPosition.y = 6.56f;
+            this.transform.position = TempPosition;
 
 
         }
@@ -65,9 +65,9 @@ public class TrafficSignalLight : MonoBehaviour
             this.transform.gameObject.GetComponent<MeshRenderer>().material.color = new Color(255 / 255f, 142 / 255f, 0 / 255f, 255 / 255f);
 
             //adjust traffic light
-            TempValue = this.transform.position;
-            TempValue.y = 6.06f;
-            this.transform.position = TempValue;
+            TempPosition = this.transform.position;
+            TempPosition.y = 6.06f;
+            this.transform.position = TempPosition;
         }
         if(Color_ == 3)
         {
@@ -75,9 +75,9 @@ public class TrafficSignalLight : MonoBehaviour
             this.transform.gameObject.GetComponent<MeshRenderer>().material.color = Color.green;
 
             //adjust traffic light
-            TempValue = this.transform.position;
-            TempValue.y = 5.56f;
-            this.transform.position = TempValue;
+            TempPosition = this.transform.position;
+            TempPosition.y = 5.56f;
+            this.transform.position = TempPosition;
         }
         
     }

@@ -21,9 +21,9 @@ public class CarSelectionCard : MonoBehaviour
     public void SetCarStatus()
     {
         PriceText.text = "" + Price;
-        string CarTAG_ = "CarID" + CardID;
+        string CarTag_ = "CarID" + CardID;
 
-        if (PlayerPrefs.GetInt(CarTAG_) == 1 || CardID <= 2)
+        if (PlayerPrefs.GetInt(CarTag_) == 1 || CardID <= 2)
         {
             PriceCurrecyObj.SetActive(false);
             if (CardID == SaveManager.SaveManagerRef.GetUsingCar())

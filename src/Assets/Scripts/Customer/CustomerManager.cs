@@ -118,11 +118,11 @@ public class CustomerManager : MonoBehaviour
         int Counter = 1;
 
         //putting customers for droping
-        foreach (GameObject Buff in CustomerQueue)
+        foreach (GameObject CustomerObj in CustomerQueue)
         {
             if (Counter <= CustomerCount_)
             {
-                DropCustomerQueue.Enqueue(Buff);
+                DropCustomerQueue.Enqueue(CustomerObj);
                 Counter++;
             }
             else
@@ -139,10 +139,10 @@ public class CustomerManager : MonoBehaviour
 
 
         // Shifting the remaining customers forward
-        foreach (GameObject Buff in CustomerQueue)
+        foreach (GameObject CustomerObj in CustomerQueue)
         {
-            Buff.GetComponent<CustomerController>().StandingPosIndex -= CustomerCount_;
-            Buff.GetComponent<CustomerController>().MyNewStandPos = StandingPosList[Buff.GetComponent<CustomerController>().StandingPosIndex].transform.position;
+            CustomerObj.GetComponent<CustomerController>().StandingPosIndex -= CustomerCount_;
+            CustomerObj.GetComponent<CustomerController>().MyNewStandPos = StandingPosList[CustomerObj.GetComponent<CustomerController>().StandingPosIndex].transform.position;
         }
         
     }
@@ -152,14 +152,14 @@ public class CustomerManager : MonoBehaviour
     {
         int Counter = 1;
 
-        foreach (GameObject Buff in DropCustomerQueue)
+        foreach (GameObject CustomerObj in DropCustomerQueue)
         {
             if (Counter <= CustomerCount_)
             {
-                Buff.SetActive(true);
-                Buff.GetComponent<CustomerController>().isCustomerDropOff = true;
-                Buff.GetComponent<CustomerController>().SetCustomerPosition(DropPositionStart.transform.position);
-                Buff.GetComponent<CustomerController>().MyNewStandPos = DropPositionEnd.transform.position;
+                CustomerObj.SetActive(true);
+                CustomerObj.GetComponent<CustomerController>().isCustomerDropOff = true;
+                CustomerObj.GetComponent<CustomerController>().SetCustomerPosition(DropPositionStart.transform.position);
+                CustomerObj.GetComponent<CustomerController>().MyNewStandPos = DropPositionEnd.transform.position;
                 Counter++;
             }
 
